@@ -166,7 +166,8 @@ namespace Selvinix.Systems.Supplier
             if (e.ColumnIndex == -1 || e.RowIndex < 0) return;
             string col_name = ItemsdataGridView.Columns[e.ColumnIndex].Name;
 
-            SupplierAddressesDetail item = (SupplierAddressesDetail)ItemsdataGridView.CurrentRow.DataBoundItem;
+            // A row typed into an unbound grid (a new supplier) has no bound item and no id yet.
+            SupplierAddressesDetail item = (SupplierAddressesDetail)ItemsdataGridView.CurrentRow.DataBoundItem ?? new SupplierAddressesDetail();
 
             if (col_name == "mDelete")
             {
@@ -181,7 +182,7 @@ namespace Selvinix.Systems.Supplier
                     }
                 }
                 DataGridViewRow row = ItemsdataGridView.Rows[e.RowIndex];
-                string Address = row.Cells["mName"].Value.ToString();
+                string Address = Convert.ToString(row.Cells["mStreet"].Value);
 
 
                 if (MessageUtil.MessageQuestion(string.Format(("Do you want to delete this Address Name: {0}?"), Address)))
@@ -210,7 +211,7 @@ namespace Selvinix.Systems.Supplier
 
             filePreviewForm.FormClosing += new FormClosingEventHandler(FilePreviewForm_FormClosing);
 
-            filePreviewForm.richTextBox.Rtf = rtftermsCondition;
+            filePreviewForm.richTextBox.Rtf = rtftermsCondition ?? "";
 
             filePreviewForm.ShowDialog();
         }

@@ -478,8 +478,9 @@ namespace Selvinix.Systems.Supplier
                 Categoryultracombo.Value = null;
                 StatustextBox.Text = "";
                 PreparedBytextBox.Text =  "";
-                CheckedBytextBox.Text = "0";
-                ApprovedBytextBox.Text = "0";
+                CheckedBytextBox.Text = "";
+                ApprovedBytextBox.Text = "";
+                CheckedByIdlabel.Text = ApprovedByIdlabel.Text = "0";
                 RemarkstextBox.Text = "";
             }
         }
@@ -529,6 +530,7 @@ namespace Selvinix.Systems.Supplier
            ApprovedByIdlabel.Text = "0";
            CheckedByIdlabel.Text = "0";
            PreparedBytextBox.Text = Vellaza.Qasa.Utilities.SessionUtil.mUser.mUserFullName;
+           rtftermsCondition = null;
 
         }
 

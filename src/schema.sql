@@ -24,6 +24,6 @@ CREATE TABLE SupplierAccreditation (Id INTEGER PRIMARY KEY, SupplierId INTEGER N
     Date TEXT, Material TEXT, SupplierCategoryId INTEGER, Status TEXT, PreparedById INTEGER, CheckedById INTEGER,
     ApprovedById INTEGER, Remarks TEXT);
 CREATE TABLE SupplierAccreditationDetail (Id INTEGER PRIMARY KEY, SupplierId INTEGER NOT NULL REFERENCES Supplier (Id) ON DELETE CASCADE,
-    SupplierCategoryDetailId INTEGER NOT NULL, Rate INTEGER, Disable INTEGER NOT NULL DEFAULT 0);
+    SupplierCategoryDetailId INTEGER NOT NULL REFERENCES SupplierCategoryDetail (Id), Rate INTEGER, Disable INTEGER NOT NULL DEFAULT 0);
 INSERT INTO Users VALUES (1, 'admin', 'admin', 'Administrator');
 INSERT INTO UserRights VALUES (1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1);

@@ -18,12 +18,14 @@ namespace Infragistics.Win.UltraWinGrid
             ReadOnly = true;
             SelectionMode = DataGridViewSelectionMode.FullRowSelect;
             CellDoubleClick += (s, e) => DoubleClickRow?.Invoke(this, new DoubleClickRowEventArgs(Row(e.RowIndex)));
-            UserDeletingRow += (s, e) =>
-            {
-                var args = new BeforeRowsDeletedEventArgs();
-                BeforeRowsDeleted?.Invoke(this, args);
-                e.Cancel = args.Cancel;
-            };
+        }
+
+        /// <summary>The Delete key on a row asks the handlers of BeforeRowsDeleted first.</summary>
+        protected override bool ProcessDataGridViewKey(KeyEventArgs e)
+        {
+            var args = new BeforeRowsDeletedEventArgs();
+            if (e.KeyCode == Keys.Delete && CurrentRow != null) BeforeRowsDeleted?.Invoke(this, args);
+            return args.Cancel || base.ProcessDataGridViewKey(e);
         }
 
         public UltraGridRow ActiveRow => CurrentRow == null ? null : Row(CurrentRow.Index);
