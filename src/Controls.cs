@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Windows.Forms;
 using Selvinix.Systems.Utilities;
 
@@ -54,6 +55,29 @@ namespace Selvinix.Systems.Controls
             var button = new Button { Text = text };
             button.Click += click;
             Controls.Add(button);
+        }
+    }
+
+    /// <summary>
+    /// A grid whose rows a user can add to a bound list under Mono too. Mono's grid cancels a
+    /// bound new row when the current cell moves inside it, and fails moving the current cell
+    /// out of the new row it replaces: the cell waits in the first row's column meanwhile, and
+    /// an empty list, which has no such row, is shown unbound.
+    /// </summary>
+    public class EditableGrid : DataGridView
+    {
+        static readonly bool mono = Type.GetType("Mono.Runtime") != null;
+
+        protected override void OnDataSourceChanged(EventArgs e)
+        {
+            if (mono && DataSource is IList && ((IList)DataSource).Count == 0) DataSource = null;
+            else base.OnDataSourceChanged(e);
+        }
+
+        protected override void OnUserAddedRow(DataGridViewRowEventArgs e)
+        {
+            if (mono && DataSource != null) CurrentCell = Rows[0].Cells[CurrentCell.ColumnIndex];
+            base.OnUserAddedRow(e);
         }
     }
 }

@@ -1,3 +1,4 @@
+using System;
 using System.Drawing;
 using System.Drawing.Printing;
 using System.Windows.Forms;
@@ -9,7 +10,7 @@ namespace Selvinix.Systems.Supplier
 {
     /// <summary>
     /// Takes a filter on the supplier name (empty for all) and shows the matching suppliers in a
-    /// print preview, from which they print to the default printer.
+    /// print preview, or prints them to the default printer.
     /// </summary>
     public class FilterForm : Form
     {
@@ -23,21 +24,31 @@ namespace Selvinix.Systems.Supplier
             Size = new Size(360, 120);
             StartPosition = FormStartPosition.CenterParent;
             var preview = new Button { Text = "Preview", Location = new Point(130, 42) };
-            Controls.AddRange(new Control[] { new Label { Text = "Name contains", Location = new Point(10, 15) }, NametextBox, preview });
+            var print = new Button { Text = "Print", Location = new Point(215, 42) };
+            Controls.AddRange(new Control[] { new Label { Text = "Name contains", Location = new Point(10, 15) }, NametextBox, preview, print });
             AcceptButton = preview;
             preview.Click += (s, e) =>
             {
-                items = SupplierManager.GetList(new SupplierCriteria { mName = NametextBox.Text });
-                var document = new PrintDocument { DocumentName = "Suppliers" };
-                document.BeginPrint += (o, a) => next = 0;
-                document.PrintPage += PrintPage;
-                using (var dialog = new PrintPreviewDialog { Document = document })
+                using (var dialog = new PrintPreviewDialog { Document = Document(), Size = new Size(900, 700) })
                     dialog.ShowDialog(this);
             };
+            print.Click += (s, e) => Document().Print();
+        }
+
+        /// <summary>The suppliers matching the filter, as a document for the default printer.</summary>
+        PrintDocument Document()
+        {
+            items = SupplierManager.GetList(new SupplierCriteria { mName = NametextBox.Text });
+            var document = new PrintDocument { DocumentName = "Suppliers" };
+            document.BeginPrint += (o, a) => next = 0;
+            document.PrintPage += PrintPage;
+            return document;
         }
 
         void PrintPage(object sender, PrintPageEventArgs e)
         {
+            // Mono's printer takes the page's hundredths of an inch for points.
+            if (Type.GetType("Mono.Runtime") != null && !((PrintDocument)sender).PrintController.IsPreview) e.Graphics.ScaleTransform(0.72f, 0.72f);
             var font = new Font(FontFamily.GenericSansSerif, 9);
             float y = e.MarginBounds.Top;
             string[] header = { "Name", "TIN", "Address", "Contact No" };
@@ -45,8 +56,7 @@ namespace Selvinix.Systems.Supplier
             {
                 string[] line = header ?? new[] { items[next].mName, items[next].mTin, items[next].mAddress, items[next++].mContactNo };
                 for (int i = 0; i < line.Length; i++)
-                    e.Graphics.DrawString(line[i], font, Brushes.Black,
-                        new RectangleF(e.MarginBounds.Left + i * e.MarginBounds.Width / 4, y, e.MarginBounds.Width / 4 - 4, font.Height));
+                    e.Graphics.DrawString(line[i], font, Brushes.Black, e.MarginBounds.Left + i * e.MarginBounds.Width / 4, y);
                 header = null;
                 if (next == items.Count || y + 2 * (font.Height + 4) > e.MarginBounds.Bottom) break;
             }
