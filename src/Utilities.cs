@@ -208,31 +208,10 @@ namespace Selvinix.Systems.Utilities
         }
     }
 
-    /// <summary>A binding list that the grid can sort by clicking a column header.</summary>
+    /// <summary>A binding list over a collection, for the grids that edit it.</summary>
     public class SortableBindingList<T> : BindingList<T>
     {
-        bool sorted;
-        ListSortDirection direction;
-        PropertyDescriptor property;
-
         public SortableBindingList(IList<T> list) : base(list) { }
-
-        protected override bool SupportsSortingCore => true;
-        protected override bool IsSortedCore => sorted;
-        protected override ListSortDirection SortDirectionCore => direction;
-        protected override PropertyDescriptor SortPropertyCore => property;
-
-        protected override void ApplySortCore(PropertyDescriptor prop, ListSortDirection dir)
-        {
-            var items = this.OrderBy(x => prop.GetValue(x)).ToList();
-            if (dir == ListSortDirection.Descending) items.Reverse();
-            Items.Clear();
-            items.ForEach(Items.Add);
-            sorted = true;
-            direction = dir;
-            property = prop;
-            OnListChanged(new ListChangedEventArgs(ListChangedType.Reset, -1));
-        }
     }
 
     /// <summary>Edits a rich text, such as a supplier's terms and conditions.</summary>

@@ -7,8 +7,8 @@ namespace Supplier.Tests
 {
     public class AddressTests
     {
-        const string Acme = "INSERT INTO Supplier (Id, Name) VALUES (1, 'Acme'); INSERT INTO SupplierAddressesDetail (SupplierId, LotNo, Street, City, ContactAddress, Email, IsDefault) " +
-            "VALUES (1, '12', 'Main St', 'Cebu', '555', 'a@b.c', 0), (1, '', 'Side St', '', '777', '', 1)";
+        const string Acme = "INSERT INTO Supplier (Id, Name) VALUES (1, 'Acme'); INSERT INTO SupplierAddressesDetail (SupplierId, LotNo, Street, City, ContactAddress, " +
+            "Email, IsDefault) VALUES (1, '12', 'Main St', 'Cebu', '555', 'a@b.c', 0), (1, '', 'Side St', '', '777', '', 1)";
 
         [Fact]
         public void TypedAddressesAreSavedForNewAndLoadedSuppliers()
@@ -17,18 +17,18 @@ namespace Supplier.Tests
             var grid = f.Get<DataGridView>("ItemsdataGridView");
             f.Press("New");
             f.Set("NametextBox", "Bolt");
-            Ui.Type(grid, 0, "mStreet", "Bolt St");
+            grid.Type(0, "mStreet", "Bolt St");
             f.Press("Save");
             f.DoubleClickRow(0);
-            Ui.Type(grid, 0, "mStreet", "Main St");
-            Ui.Type(grid, 1, "mStreet", "Side St");
+            grid.Type(0, "mStreet", "Main St");
+            grid.Type(1, "mStreet", "Side St");
             f.Press("Save");
             f.DoubleClickRow(0);
-            Ui.Type(grid, 2, "mCity", "Cebu");
+            grid.Type(2, "mCity", "Cebu");
             f.Press("Save");
             f.DoubleClickRow(0);
-            Assert.Equal("Main St,Side St,|,,Cebu", Ui.Column(grid, "mStreet") + "|" + Ui.Column(grid, "mCity"));
-            Assert.Equal("Bolt St", Ui.Sql("SELECT Street FROM SupplierAddressesDetail WHERE SupplierId = 2"));
+            Assert.Equal("Main St,Side St,|,,Cebu|Bolt St", grid.Column("mStreet") + "|" + grid.Column("mCity") + "|" +
+                Ui.Sql("SELECT Street FROM SupplierAddressesDetail WHERE SupplierId = 2"));
         }
 
         [Fact]
@@ -52,13 +52,13 @@ namespace Supplier.Tests
             var f = Ui.Open(Acme);
             var grid = f.Get<DataGridView>("ItemsdataGridView");
             f.DoubleClickRow(0);
-            Assert.Equal(new[] { "Do you want to delete this Address Name: Main St?" }, Ui.Dialogs(() => Ui.Click(grid, 0, "mDelete"), Ui.No));
-            Ui.Dialogs(() => Ui.Click(grid, 0, "mDelete"), Ui.Yes);
+            Assert.Equal(new[] { "Do you want to delete this Address Name: Main St?" }, Ui.Dialogs(() => grid.ClickCell(0, "mDelete"), Ui.No));
+            Ui.Dialogs(() => grid.ClickCell(0, "mDelete"), Ui.Yes);
             f.Press("Save");
             Assert.Equal("Side St", Ui.Sql("SELECT group_concat(Street) FROM SupplierAddressesDetail"));
             f.Press("New");
-            Ui.Type(grid, 0, "mStreet", "Temp St");
-            Ui.Dialogs(() => Ui.Click(grid, 0, "mDelete"), Ui.Yes);
+            grid.Type(0, "mStreet", "Temp St");
+            Ui.Dialogs(() => grid.ClickCell(0, "mDelete"), Ui.Yes);
             Assert.Equal(1, grid.RowCount);
         }
     }

@@ -24,20 +24,20 @@ namespace Supplier.Tests
         }
 
         [Fact]
-        public void PrintPreviewsTheSuppliersMatchingTheFilter()
+        public void PrintPreviewsAndPrintsTheSuppliersMatchingTheFilter()
         {
             var f = Ui.Open("INSERT INTO Supplier (Name) VALUES ('Acme'), ('Bolt'), ('Macy')");
-            string shown = null;
+            string printed = null;
             var texts = Ui.Dialogs(() => f.Press("Print"), d =>
             {
                 d.Controls.OfType<TextBox>().First().Text = "c";
                 d.Press("Print");
-                shown = string.Join(",", d.Get<SupplierCollection>("items").Select(s => s.mName)) + "|" + d.Get<int>("next");
+                printed = string.Join(",", d.Get<SupplierCollection>("items").Select(s => s.mName)) + "|" + d.Get<int>("next");
                 d.Press("Preview");
                 d.Close();
             }, p => p.Close());
             Assert.Equal(new[] { "FilterForm", "PrintPreviewDialog" }, texts);
-            Assert.Equal("Acme,Macy|2", shown);
+            Assert.Equal("Acme,Macy|2", printed);
         }
 
         [Fact]
@@ -47,8 +47,8 @@ namespace Supplier.Tests
             Assert.Equal(new[] { "No record found" }, Ui.Dialogs(() => f.Press("Sync Payee Information")));
             Ui.Sql("INSERT INTO Supplier (Id, Name) VALUES (1, 'Acme'), (2, 'Bolt'); INSERT INTO SupplierAddressesDetail (SupplierId, Street) VALUES (1, 'Main St')");
             Assert.Equal(new[] { "Supplier sync in payee information" }, Ui.Dialogs(() => f.Press("Sync Payee Information")));
-            Assert.Equal("Administrator,Administrator|1", Ui.Sql("SELECT group_concat(UserFullName)||'|'||(SELECT COUNT(*) FROM SupplierAddressesDetail) FROM Supplier"));
-            Assert.Equal("Administrator,Administrator", Ui.Column(f.Get<UltraGrid>("ultraGrid1"), "mUserFullName"));
+            Assert.Equal("Administrator,Administrator 1", Ui.Sql("SELECT group_concat(UserFullName) || ' ' || (SELECT COUNT(*) FROM SupplierAddressesDetail) FROM Supplier"));
+            Assert.Equal("Administrator,Administrator", f.Get<UltraGrid>("ultraGrid1").Column("mUserFullName"));
         }
 
         [Fact]
@@ -57,11 +57,9 @@ namespace Supplier.Tests
             var f = Ui.Open("INSERT INTO AtcCode VALUES (1, 'WC100', 1), (2, 'WC158', 2.5); INSERT INTO TypeOfIndustry VALUES (1, 'Retail'); " +
                 "INSERT INTO BankBranch VALUES (1, 'Metro'); INSERT INTO PaymentType VALUES (1, 'Cash'); INSERT INTO SupplierCategory VALUES (1, 'Goods')");
             f.Press("New");
-            Assert.Equal("2,1,1,1,1", string.Join(",", new[] { "AtcCodeultraCombo", "TypeOfIndustryultraCombo", "bankultraCombo", "PaymentTypeultraCombo", "Categoryultracombo" }
-                .Select(c => f.Get<UltraCombo>(c).Items.Count)));
-            f.Set("AtcCodeultraCombo", 2);
-            f.Set("VatRegisteredcheckBox", true);
-            f.Set("IndividualInformationcheckBox", true);
+            Assert.Equal(new[] { 2, 1, 1, 1, 1 }, new[] { "AtcCodeultraCombo", "TypeOfIndustryultraCombo", "bankultraCombo", "PaymentTypeultraCombo", "Categoryultracombo" }
+                .Select(c => f.Get<UltraCombo>(c).Items.Count));
+            f.Set("AtcCodeultraCombo", 2, "VatRegisteredcheckBox", true, "IndividualInformationcheckBox", true);
             Assert.Equal("2.5|12|True", f.Texts("WithholdingTaxtextBox", "VatRatetextBox") + "|" + f.Get<TextBox>("FirstnametextBox").Enabled);
             f.Set("VatRegisteredcheckBox", false);
             Assert.Equal("0|1.2|30", f.Texts("VatRatetextBox") + "|" + Typed(f.Get<TextBox>("WithholdingTaxtextBox"), "1a.2.") + "|" + Typed(f.Get<TextBox>("TermstextBox"), "3.0x"));

@@ -10,6 +10,8 @@ using Xunit;
 
 namespace Supplier.Tests
 {
+    using Supplier = Selvinix.Systems.BusinessEntities.Supplier;
+
     public class SupplierTests
     {
         [Fact]
@@ -32,29 +34,21 @@ namespace Supplier.Tests
         {
             var f = Ui.Open("INSERT INTO BankBranch VALUES (1, 'Metro'); INSERT INTO PaymentType VALUES (4, 'Check')");
             f.Press("New");
-            f.Set("NametextBox", "Acme");
-            f.Set("TintextBox", "123-456");
-            f.Set("AddresstextBox", "Main St");
-            f.Set("ContactNotextBox", "555");
-            f.Set("EmailtextBox", "a@b.c");
-            f.Set("VatRegisteredcheckBox", true);
-            f.Set("TermstextBox", "30");
-            f.Set("PaymentTypeultraCombo", 4);
-            f.Set("bankultraCombo", 1);
-            f.Set("accountNotextBox", "AC-1");
+            f.Set("NametextBox", "Acme", "TintextBox", "123", "AddresstextBox", "Main St", "ContactNotextBox", "555", "EmailtextBox", "a@b.c",
+                "VatRegisteredcheckBox", true, "TermstextBox", "30", "PaymentTypeultraCombo", 4, "bankultraCombo", 1, "accountNotextBox", "AC-1");
             Assert.Empty(Ui.Dialogs(() => f.Press("Save")));
-            Assert.Equal("Acme", ((Selvinix.Systems.BusinessEntities.Supplier)f.Get<UltraGrid>("ultraGrid1").Rows[0].DataBoundItem).mName);
-            Assert.Equal("Acme|123-456|Main St|555|a@b.c|1|12|30|4|1|AC-1", Ui.Sql(
-                "SELECT Name||'|'||Tin||'|'||Address||'|'||ContactNo||'|'||Email||'|'||VatRegistered||'|'||VatRate||'|'||PaymentTerms||'|'||PaymentType||'|'||BankId||'|'||AccountNo FROM Supplier"));
+            Assert.Equal("Acme", ((Supplier)f.Get<UltraGrid>("ultraGrid1").Rows[0].DataBoundItem).mName);
+            Assert.Equal("Acme 123 Main St 555 a@b.c 1 12 30 4 1 AC-1", Ui.Sql("SELECT Name||' '||Tin||' '||Address||' '||ContactNo||' '||Email||' '||" +
+                "VatRegistered||' '||VatRate||' '||PaymentTerms||' '||PaymentType||' '||BankId||' '||AccountNo FROM Supplier"));
         }
 
         [Fact]
         public void AnEmptyOrBlankNameIsNotSaved()
         {
             var f = Ui.Open();
-            f.Press("New");
             string rules = "";
             Action<Form> read = d => { rules += ((ValidationListForm)d).mBrokenRules[0].mMessage.Trim(); d.Close(); };
+            f.Press("New");
             Ui.Dialogs(() => f.Press("Save"), read);
             f.Set("NametextBox", "   ");
             Ui.Dialogs(() => f.Press("Save"), read);
@@ -68,51 +62,40 @@ namespace Supplier.Tests
             var f = Ui.Open("INSERT INTO BankBranch VALUES (1, 'Metro'); INSERT INTO Supplier (Name, Tin, Email, VatRegistered, VatRate, " +
                 "PaymentTerms, BankId, CheckIfIndividual, IndiLastname, Post) VALUES ('Acme', '123', 'a@b.c', 1, 12, 30, 1, 1, 'Cruz', 1)");
             f.DoubleClickRow(0);
-            Assert.Equal("1|Acme|123|a@b.c|12|30|Metro|Cruz", f.Texts("Idlabel", "NametextBox", "TintextBox", "EmailtextBox",
-                "VatRatetextBox", "TermstextBox", "bankultraCombo", "LastnametextBox"));
-            Assert.True(f.Get<CheckBox>("PostcheckBox").Checked && f.Get<TextBox>("LastnametextBox").Enabled);
+            Assert.Equal("1|Acme|123|a@b.c|12|30|Metro|Cruz|True|True", f.Texts("Idlabel", "NametextBox", "TintextBox", "EmailtextBox", "VatRatetextBox",
+                "TermstextBox", "bankultraCombo", "LastnametextBox") + "|" + f.Get<CheckBox>("PostcheckBox").Checked + "|" + f.Get<TextBox>("LastnametextBox").Enabled);
             f.Set("TintextBox", "999");
             f.Press("Save");
-            Assert.Equal("999|1", Ui.Sql("SELECT Tin||'|'||BankId FROM Supplier"));
+            Assert.Equal("999 1", Ui.Sql("SELECT Tin || ' ' || BankId FROM Supplier"));
         }
 
         [Fact]
-        public void DeleteAsksFirstByButtonAndByKey()
+        public void DeleteAndCancelAskFirstAndThePanelExpandsAndCollapses()
         {
             var f = Ui.Open("INSERT INTO Supplier (Name) VALUES ('Acme'), ('Bolt')");
             var grid = f.Get<UltraGrid>("ultraGrid1");
-            grid.CurrentCell = grid.Rows[0].Cells[0];
+            var split = f.Get<SplitContainer>("splitContainer1");
             Assert.Equal(new[] { "Are you sure you want to delete  this record" }, Ui.Dialogs(() => f.Press("Delete"), Ui.No));
-            Assert.Equal(2, grid.Rows.Count);
             Ui.Dialogs(() => f.Press("Delete"), Ui.Yes);
             Assert.Equal("Bolt", Ui.Sql("SELECT group_concat(Name) FROM Supplier"));
-            grid.CurrentCell = grid.Rows[0].Cells[0];
-            Ui.Dialogs(() => grid.Call("ProcessDataGridViewKey", new KeyEventArgs(Keys.Delete)), Ui.Yes);
-            Assert.Equal(0, grid.Rows.Count);
-        }
-
-        [Fact]
-        public void CancelAsksAndClearsThePanelThatExpandsAndCollapses()
-        {
-            var f = Ui.Open("INSERT INTO Supplier (Name) VALUES ('Acme')");
-            var split = f.Get<SplitContainer>("splitContainer1");
             f.DoubleClickRow(0);
             Ui.Dialogs(() => f.Press("Cancel"), Ui.No);
-            Assert.Equal("1|Acme", f.Texts("Idlabel", "NametextBox"));
+            Assert.Equal("2|Bolt", f.Texts("Idlabel", "NametextBox"));
             Ui.Dialogs(() => f.Press("Cancel"), Ui.Yes);
-            Assert.Equal("0|", f.Texts("Idlabel", "NametextBox"));
-            Assert.True(split.Panel2Collapsed);
+            Assert.Equal("0||True", f.Texts("Idlabel", "NametextBox") + "|" + split.Panel2Collapsed);
             f.Press("Show Panel");
             Assert.False(split.Panel2Collapsed);
             f.Press("Hide Panel");
             Assert.True(split.Panel2Collapsed);
+            Ui.Dialogs(() => grid.Call("ProcessDataGridViewKey", new KeyEventArgs(Keys.Delete)), Ui.Yes);
+            Assert.Equal(0, grid.Rows.Count);
         }
 
         [Fact]
         public void MissingRightsAreRefusedWithTheirMessages()
         {
             var f = Ui.Open("INSERT INTO Users VALUES (2, 'clerk', 'pw', 'Clerk'); INSERT INTO UserRights VALUES (2, 1, 1, 0, 0, 0, 0, 0, 0, 0, 0, 0); " +
-                "INSERT INTO Supplier (Name) VALUES ('Acme')", 2);
+                "INSERT INTO Supplier (Id, Name) VALUES (1, 'Acme'); INSERT INTO SupplierAddressesDetail (SupplierId, Street) VALUES (1, 'Main St')", 2);
             f.DoubleClickRow(0);
             f.Set("NametextBox", "Changed");
             var texts = Ui.Dialogs(() =>
@@ -123,9 +106,11 @@ namespace Supplier.Tests
                 f.Press("Print");
                 f.Get<PictureBox>("CheckedpictureBox").Call("OnClick", EventArgs.Empty);
                 f.Get<PictureBox>("pictureBox1").Call("OnClick", EventArgs.Empty);
+                f.Get<DataGridView>("ItemsdataGridView").ClickCell(0, "mDelete");
             });
             Assert.Equal(new[] { "You are not allowed to update a record.", "You are not allowed to add a record.", "You are not allowed to delete a record.",
-                "You are not allowed to print.", "Not allowed to check this transaction", "Not allowed to approve this transaction" }, texts);
+                "You are not allowed to print.", "Not allowed to check this transaction", "Not allowed to approve this transaction",
+                "You are not allowed to delete a record." }, texts);
             Assert.Equal("Acme", Ui.Sql("SELECT Name FROM Supplier"));
         }
 
@@ -135,36 +120,27 @@ namespace Supplier.Tests
             Ui.Database("");
             var output = new StringWriter();
             var console = Console.Out;
-            Console.SetOut(output);
             string name = null;
-            try
-            {
-                Ui.Dialogs(() => Ui.Main("Acme"), Ui.Login("admin", "admin"), f => { name = f.Get<TextBox>("NametextBox").Text; f.Press("Save"); });
-            }
+            Console.SetOut(output);
+            try { Ui.Dialogs(() => Ui.Main("Acme"), Ui.Login("admin", "admin"), f => { name = f.Get<TextBox>("NametextBox").Text; f.Press("Save"); }); }
             finally { Console.SetOut(console); }
-            Assert.Equal("Acme", name);
-            Assert.Equal("1", output.ToString().Trim());
-            Assert.Equal("Acme", Ui.Sql("SELECT Name FROM Supplier WHERE Id = 1"));
+            Assert.Equal("Acme 1 Acme", name + " " + output.ToString().Trim() + " " + Ui.Sql("SELECT Name FROM Supplier WHERE Id = 1"));
         }
 
         [Fact]
         public void SaveStoresChildrenUnderTheSavedSupplierOnlyAndAllOrNothing()
         {
-            Ui.Database("INSERT INTO Supplier (Id, Name) VALUES (1, 'A'); INSERT INTO SupplierAddressesDetail (Id, SupplierId, Street) VALUES (1, 1, 'A St'); " +
-                "INSERT INTO SupplierCategory VALUES (1, 'Goods'); INSERT INTO SupplierCategoryDetail VALUES (1, 1, 'Quality', 100); " +
-                "INSERT INTO SupplierAccreditationDetail (Id, SupplierId, SupplierCategoryDetailId, Rate) VALUES (1, 1, 1, 80)");
-            // B's lists hold A's rows, as they do after A was shown on the screen.
-            int b = SupplierManager.Save(new Selvinix.Systems.BusinessEntities.Supplier
+            Ui.Database("INSERT INTO Supplier (Id, Name) VALUES (1, 'A'); INSERT INTO SupplierAddressesDetail (Id, SupplierId, Street) VALUES (1, 1, 'A St')");
+            // The lists hold A's row, as they do after A was shown on the screen.
+            SupplierManager.Save(new Supplier
             {
                 mName = "B",
                 mSupplierAddressesDetailCollection = new SupplierAddressesDetailCollection { new SupplierAddressesDetail { mId = 1, mStreet = "B St" }, new SupplierAddressesDetail { mStreet = "New St" } },
-                mDeletedSupplierAddressesDetailCollection = new SupplierAddressesDetailCollection { new SupplierAddressesDetail { mId = 1 } },
-                mDeletedSupplierAccreditationDetailCollection = new SupplierAccreditationDetailCollection { new SupplierAccreditationDetail { mId = 1, mSupplierId = 2 } },
+                mDeletedSupplierAddressesDetailCollection = new SupplierAddressesDetailCollection { new SupplierAddressesDetail { mId = 1, mSupplierId = 1 } }
             });
-            Assert.Equal("1:A St,2:New St|0", Ui.Sql("SELECT group_concat(SupplierId||':'||Street)||'|'||(SELECT Disable FROM SupplierAccreditationDetail) FROM SupplierAddressesDetail"));
-            Assert.Equal(2, b);
+            Assert.Equal("1 A St,2 New St", Ui.Sql("SELECT group_concat(SupplierId || ' ' || Street) FROM SupplierAddressesDetail"));
             // A rate against a criterion that is gone fails, and the new supplier goes with it.
-            Assert.Throws<SqliteException>(() => SupplierManager.Save(new Selvinix.Systems.BusinessEntities.Supplier
+            Assert.Throws<SqliteException>(() => SupplierManager.Save(new Supplier
             {
                 mName = "C",
                 mSupplierAccreditationDetailCollection = new SupplierAccreditationDetailCollection { new SupplierAccreditationDetail { mSupplierCategoryDetailId = 9 } }

@@ -4,9 +4,9 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using Infragistics.Win.UltraWinGrid;
 using Selvinix.Systems.Dal;
 using Selvinix.Systems.Supplier;
-using Infragistics.Win.UltraWinGrid;
 using Vellaza.Qasa.Utilities;
 using Xunit;
 
@@ -25,14 +25,13 @@ namespace Supplier.Tests
             Sql(sql);
         }
 
-        /// <summary>The signed-in user put into the host session, as the start does, then the screen shown.</summary>
-        public static Default Open(string sql = "", int user = 1, string name = null)
+        /// <summary>The user put into the host session, as the start does, then the screen shown.</summary>
+        public static Default Open(string sql = "", int user = 1)
         {
             Database(sql);
             SessionUtil.mUser = new UserInfo { mId = user, mUserFullName = "Administrator" };
-            var screen = new Default { mICRUDToServer = name != null, supplier_name = name };
+            var screen = new Default();
             screen.Show();
-            Application.DoEvents();
             return screen;
         }
 
@@ -42,28 +41,30 @@ namespace Supplier.Tests
                 return sql == "" ? null : Db.Command(c, null, sql).ExecuteScalar();
         }
 
+        public static void Main(params string[] args) => typeof(Default).Assembly.EntryPoint.Invoke(null, new object[] { args });
+
         public static T Get<T>(this object o, string field) => (T)o.GetType().GetField(field, Any).GetValue(o);
 
         public static void Call(this object o, string method, params object[] args) =>
             o.GetType().GetMethods(Any).First(m => m.Name == method && m.GetParameters().Length == args.Length).Invoke(o, args);
 
-        public static Control Find(this Control parent, string text) =>
-            parent.Controls.Cast<Control>().Select(c => c.Text == text && c is ButtonBase ? c : c.Find(text)).FirstOrDefault(c => c != null);
+        public static void Press(this Control parent, string text) => ((Button)Find(parent, text)).PerformClick();
 
-        public static void Press(this Control parent, string text) => ((Button)parent.Find(text)).PerformClick();
+        static Control Find(Control parent, string text) =>
+            parent.Controls.Cast<Control>().Select(c => c.Text == text && c is Button ? c : Find(c, text)).FirstOrDefault(c => c != null);
 
-        public static void Set(this Form f, string field, object value)
+        public static void Set(this Form f, params object[] fieldsAndValues)
         {
-            var c = f.Get<Control>(field);
-            if (c is UltraCombo) ((UltraCombo)c).Value = value;
-            else if (c is CheckBox) ((CheckBox)c).Checked = (bool)value;
-            else c.Text = (string)value;
+            for (int i = 0; i < fieldsAndValues.Length; i += 2)
+            {
+                var c = f.Get<Control>((string)fieldsAndValues[i]);
+                if (c is UltraCombo) ((UltraCombo)c).Value = fieldsAndValues[i + 1];
+                else if (c is CheckBox) ((CheckBox)c).Checked = (bool)fieldsAndValues[i + 1];
+                else c.Text = (string)fieldsAndValues[i + 1];
+            }
         }
 
         public static string Texts(this Form f, params string[] fields) => string.Join("|", fields.Select(n => f.Get<Control>(n).Text));
-
-        /// <summary>Runs the start as a user does, with its arguments.</summary>
-        public static void Main(params string[] args) => typeof(Default).Assembly.EntryPoint.Invoke(null, new object[] { args });
 
         public static void DoubleClickRow(this Default f, int row)
         {
@@ -72,22 +73,27 @@ namespace Supplier.Tests
             grid.Call("OnCellDoubleClick", new DataGridViewCellEventArgs(0, row));
         }
 
-        public static void Click(DataGridView grid, int row, string column)
+        public static void ClickCell(this DataGridView grid, int row, string column)
         {
             grid.CurrentCell = grid.Rows[row].Cells[column];
             grid.Call("OnCellClick", new DataGridViewCellEventArgs(grid.Columns[column].Index, row));
         }
 
-        public static string Column(DataGridView grid, string column) =>
+        public static void Type(this DataGridView grid, int row, string column, string value)
+        {
+            grid.CurrentCell = grid.Rows[row].Cells[column];
+            grid.BeginEdit(false);
+            grid.EditingControl.Text = value;
+            grid.EndEdit();
+        }
+
+        public static string Column(this DataGridView grid, string column) =>
             string.Join(",", grid.Rows.Cast<DataGridViewRow>().Where(r => !r.IsNewRow).Select(r => r.Cells[column].Value));
 
-        /// <summary>
-        /// Runs the act and answers each dialog it opens with the next answer (a dialog with no
-        /// answer left is closed); returns the message of each dialog, or its type's name.
-        /// </summary>
+        /// <summary>Answers each window the act opens, in turn (none left: closed); returns their messages or types.</summary>
         public static List<string> Dialogs(Action act, params Action<Form>[] answers)
         {
-            var seen = new List<Form>(Application.OpenForms.Cast<Form>());
+            var seen = Application.OpenForms.Cast<Form>().ToList();
             var texts = new List<string>();
             var timer = new Timer { Interval = 50 };
             timer.Tick += (s, e) =>
@@ -114,14 +120,5 @@ namespace Supplier.Tests
             f.Controls["password"].Text = password;
             f.Press("OK");
         };
-
-        /// <summary>Types the value into a cell of the grid and leaves the cell, as a user does.</summary>
-        public static void Type(DataGridView grid, int row, string column, string value)
-        {
-            grid.CurrentCell = grid.Rows[row].Cells[column];
-            grid.BeginEdit(false);
-            grid.EditingControl.Text = value;
-            grid.EndEdit();
-        }
     }
 }
