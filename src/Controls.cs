@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.ComponentModel;
 using System.Windows.Forms;
 using Selvinix.Systems.Utilities;
 
@@ -59,25 +60,27 @@ namespace Selvinix.Systems.Controls
     }
 
     /// <summary>
-    /// A grid whose rows a user can add to a bound list under Mono too. Mono's grid cancels a
-    /// bound new row when the current cell moves inside it, and fails moving the current cell
-    /// out of the new row it replaces: the cell waits in the first row's column meanwhile, and
-    /// an empty list, which has no such row, is shown unbound.
+    /// A grid whose rows a user can add to a list it shows. Mono's grid cannot add rows to a
+    /// bound list (it fails, or types into the row above), so under Mono the list's items are
+    /// copied into unbound rows, column by column.
     /// </summary>
     public class EditableGrid : DataGridView
     {
-        static readonly bool mono = Type.GetType("Mono.Runtime") != null;
-
         protected override void OnDataSourceChanged(EventArgs e)
         {
-            if (mono && DataSource is IList && ((IList)DataSource).Count == 0) DataSource = null;
-            else base.OnDataSourceChanged(e);
-        }
-
-        protected override void OnUserAddedRow(DataGridViewRowEventArgs e)
-        {
-            if (mono && DataSource != null) CurrentCell = Rows[0].Cells[CurrentCell.ColumnIndex];
-            base.OnUserAddedRow(e);
+            var list = DataSource as IList;
+            if (list == null || Type.GetType("Mono.Runtime") == null)
+            {
+                base.OnDataSourceChanged(e);
+                return;
+            }
+            DataSource = null;
+            foreach (var item in list)
+            {
+                var row = Rows[Rows.Add()];
+                foreach (DataGridViewColumn column in Columns)
+                    row.Cells[column.Index].Value = TypeDescriptor.GetProperties(item)[column.DataPropertyName]?.GetValue(item);
+            }
         }
     }
 }

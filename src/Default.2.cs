@@ -166,8 +166,8 @@ namespace Selvinix.Systems.Supplier
             if (e.ColumnIndex == -1 || e.RowIndex < 0) return;
             string col_name = ItemsdataGridView.Columns[e.ColumnIndex].Name;
 
-            // A row typed into an unbound grid (a new supplier) has no bound item and no id yet.
-            SupplierAddressesDetail item = (SupplierAddressesDetail)ItemsdataGridView.CurrentRow.DataBoundItem ?? new SupplierAddressesDetail();
+            // A row of an unbound grid has no bound item; its first cell holds the id, empty when new.
+            SupplierAddressesDetail item = (SupplierAddressesDetail)ItemsdataGridView.CurrentRow.DataBoundItem ?? new SupplierAddressesDetail { mId = (int)(ItemsdataGridView.CurrentRow.Cells[0].Value ?? 0) };
 
             if (col_name == "mDelete")
             {

@@ -65,7 +65,7 @@ namespace Selvinix.Systems.Supplier
             Field(panel3, label11 = new Label(), "Payment Type", PaymentTypeultraCombo = new UltraCombo(), 8, 82, 260);
 
             Section(panel9 = new Panel(), panel4 = new Panel(), label21 = new Label(), "Addresses (right-click a row to make it the default)", 416, 190);
-            Put(panel9, ItemsdataGridView = new EditableGrid { Height = 156 }, null, 8, 28, 764);
+            Put(panel9, ItemsdataGridView = new EditableGrid { Height = 156, SelectionMode = DataGridViewSelectionMode.FullRowSelect }, null, 8, 28, 764);
             Column(ItemsdataGridView, mId = new DataGridViewTextBoxColumn { Visible = false }, "mId", "Id");
             Column(ItemsdataGridView, mDelete = new DataGridViewImageColumn { Image = SystemIcons.Error.ToBitmap(), Width = 30 }, "mDelete", "");
             Column(ItemsdataGridView, mLotNo = new DataGridViewTextBoxColumn(), "mLotNo", "Lot No");

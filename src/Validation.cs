@@ -28,7 +28,8 @@ namespace Selvinix.Systems.Validation
         public ValidationListForm()
         {
             Text = "Please complete the following";
-            StartPosition = FormStartPosition.CenterParent;
+            Size = new System.Drawing.Size(360, 220);
+            StartPosition = FormStartPosition.CenterScreen;
             var ok = new Button { Text = "OK", Dock = DockStyle.Bottom, DialogResult = DialogResult.OK };
             var list = new ListBox { Dock = DockStyle.Fill };
             Controls.Add(list);
