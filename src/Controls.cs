@@ -78,8 +78,9 @@ namespace Selvinix.Systems.Controls
             foreach (var item in list)
             {
                 var row = Rows[Rows.Add()];
+                var properties = TypeDescriptor.GetProperties(item);
                 foreach (DataGridViewColumn column in Columns)
-                    row.Cells[column.Index].Value = TypeDescriptor.GetProperties(item)[column.DataPropertyName]?.GetValue(item);
+                    row.Cells[column.Index].Value = properties[column.DataPropertyName]?.GetValue(item);
             }
         }
     }
