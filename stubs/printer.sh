@@ -8,6 +8,6 @@ command -v cupsd >/dev/null && [ -d /usr/share/ppd/cups-pdf ] || {
 }
 running() { lpstat -r 2>/dev/null | grep -q "is running"; }
 running || cupsd
-for i in 1 2 3 4 5 6 7 8 9 10; do running && break; sleep 1; done
+for i in $(seq 30); do running && break; sleep 1; done
 lpstat -p PDF >/dev/null 2>&1 || lpadmin -p PDF -E -v cups-pdf:/ -m lsb/usr/cups-pdf/CUPS-PDF_opt.ppd
 lpadmin -d PDF
