@@ -53,6 +53,7 @@ namespace Selvinix.Systems.Supplier
 
                 ContextMenuStrip contextMenu = new ContextMenuStrip();
                 contextMenu.Items.Add("Set as Default Address", null, SetAsDefaultAddress_Click);
+                contextMenu.Closed += (s, a) => BeginInvoke(new Action(contextMenu.Dispose));
                 contextMenu.Show(ItemsdataGridView, e.Location);
             }
         }
@@ -214,6 +215,7 @@ namespace Selvinix.Systems.Supplier
             filePreviewForm.richTextBox.Rtf = rtftermsCondition ?? "";
 
             filePreviewForm.ShowDialog();
+            filePreviewForm.Dispose();
         }
 
         /// <summary>
@@ -306,6 +308,7 @@ namespace Selvinix.Systems.Supplier
             LoginCredentials loginCredentials = new LoginCredentials();
             loginCredentials.FormClosing += new FormClosingEventHandler(Credentials_FormClosing);
             loginCredentials.ShowDialog();
+            loginCredentials.Dispose();
         }
 
         /// <summary>
@@ -333,6 +336,7 @@ namespace Selvinix.Systems.Supplier
             LoginCredentials loginCredentials = new LoginCredentials();
             loginCredentials.FormClosing += new FormClosingEventHandler(Credentials_FormClosing);
             loginCredentials.ShowDialog();
+            loginCredentials.Dispose();
         }
 
         /// <summary>
@@ -378,6 +382,7 @@ namespace Selvinix.Systems.Supplier
             SupplierAccreditationHistory history = new SupplierAccreditationHistory();
             history.supplierId = _mId;
             history.ShowDialog();
+            history.Dispose();
         }
 
         /// <summary>

@@ -282,6 +282,7 @@ namespace Selvinix.Systems.Supplier
             var f = new ValidationListForm();
                 f.mBrokenRules = mySupplier.BrokenRules;
                 f.ShowDialog();
+                f.Dispose();
       		return 0;
     		
         }
@@ -580,6 +581,7 @@ namespace Selvinix.Systems.Supplier
                 ValidationListForm f = new ValidationListForm();
                 f.mBrokenRules = b;
                 f.ShowDialog();
+                f.Dispose();
                 return 0;
             }
             else
@@ -626,6 +628,7 @@ namespace Selvinix.Systems.Supplier
 
              FilterForm o = new FilterForm();
              o.ShowDialog();
+             o.Dispose();
 
             
         }
