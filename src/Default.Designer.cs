@@ -115,12 +115,12 @@ namespace Selvinix.Systems.Supplier
             ultraGrid1.InitializeLayout += ultraGrid1_InitializeLayout;
             ultraGrid1.DoubleClickRow += ultraGrid1_DoubleClickRow;
             ultraGrid1.BeforeRowsDeleted += ultraGrid1_BeforeRowsDeleted;
-            ultraGrid1.Enter += DataTable_EnterFocused;
+            ultraGrid1.Enter += ultraGrid1_Enter;
             button1.Click += button1_Click;
             Previewbutton.Click += Previewbutton_Click;
             VatRegisteredcheckBox.CheckedChanged += VatRegisteredcheckBox_CheckedChanged;
-            VatRatetextBox.KeyPress += textBox3_KeyPress;
-            WithholdingTaxtextBox.KeyPress += textBox3_KeyPress;
+            VatRatetextBox.KeyPress += DecimaltextBox_KeyPress;
+            WithholdingTaxtextBox.KeyPress += DecimaltextBox_KeyPress;
             TermstextBox.KeyPress += TermstextBox_KeyPress;
             AtcCodeultraCombo.ValueChanged += AtcCodeultraCombo_ValueChanged;
             IndividualInformationcheckBox.CheckedChanged += IndividualInformationcheckBox_CheckedChanged;

@@ -367,7 +367,7 @@ namespace Selvinix.Systems.Supplier
             Qtech.Qasa.Utilities.SessionUtil.mDatarowsCount = rowCount.ToString("N0");
         }
 
-        private void DataTable_EnterFocused(object sender, EventArgs e)
+        private void ultraGrid1_Enter(object sender, EventArgs e)
         {
             UpdateRowCount(ultraGrid1.Rows.Count);
         }

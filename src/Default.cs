@@ -362,7 +362,7 @@ namespace Selvinix.Systems.Supplier
             LoadSupplierAccreditationDetailFromFormControls(mySupplier);
         }
 
-        void LoadSupplierAddressesDetailFromFormControls(Supplier mySupplierAddresses)
+        void LoadSupplierAddressesDetailFromFormControls(Supplier mySupplier)
         {
             SupplierAddressesDetailCollection a = new SupplierAddressesDetailCollection();
             // The loop stops one short of RowCount, so the grid's final row is never read. This
@@ -392,7 +392,7 @@ namespace Selvinix.Systems.Supplier
                 b.mIsDefault = r.Cells[12].Value == null ? false : bool.Parse(r.Cells[12].Value.ToString());
                 a.Add(b);
             }
-             mySupplierAddresses.mSupplierAddressesDetailCollection = a;
+             mySupplier.mSupplierAddressesDetailCollection = a;
         }
         void LoadSupplierAccreditationDetailFromFormControls(Supplier mySupplier)
         {
@@ -415,7 +415,7 @@ namespace Selvinix.Systems.Supplier
             mySupplier.mSupplierAccreditationDetailCollection = a;
         }
 
-        private void LoadFormControlsFromUser(Supplier mySupplier)
+        private void LoadFormControlsFromSupplier(Supplier mySupplier)
         {
             Idlabel.Text = mySupplier.mId.ToString();
             NametextBox.Text = mySupplier.mName;
@@ -444,7 +444,7 @@ namespace Selvinix.Systems.Supplier
             MiddlenametextBox.Text = mySupplier.mIndiMiddlename;
 
             LoadFormControlsFromSupplierAddressesDetail(mySupplier);
-            LoadFormControlsFromUserAccreditation(mySupplier);
+            LoadFormControlsFromSupplierAccreditation(mySupplier);
             LoadFormControlsFromSupplierAccreditationDetail(mySupplier);
         }
 
@@ -452,7 +452,7 @@ namespace Selvinix.Systems.Supplier
         /// Fills the accreditation fields from the supplier's stored accreditation, or resets them
         /// to blank values when none exists.
         /// </summary>
-        private void LoadFormControlsFromUserAccreditation(Supplier mySupplier)
+        private void LoadFormControlsFromSupplierAccreditation(Supplier mySupplier)
         {
             SupplierAccreditation supac = SupplierAccreditationManager.GetItem(mySupplier.mSupplierAccreditationId);
 
@@ -519,7 +519,7 @@ namespace Selvinix.Systems.Supplier
         }
         private void EndEditing()
         {
-           ControlUtil.ClearConent(splitContainer1.Panel2);
+           ControlUtil.ClearContent(splitContainer1.Panel2);
            
            ControlUtil.HidePanel(splitContainer1);
 
@@ -645,7 +645,7 @@ namespace Selvinix.Systems.Supplier
             if (e.Row.Index == -1) return;
             // The record is loaded from the active row through _mId, not from e.Row.
             Supplier mySupplier = SupplierManager.GetItem(_mId);
-            LoadFormControlsFromUser(mySupplier);
+            LoadFormControlsFromSupplier(mySupplier);
             ControlUtil.ExpandPanel(splitContainer1);
             NametextBox.Focus();
         }
@@ -711,7 +711,7 @@ namespace Selvinix.Systems.Supplier
              LoadSupplier();
         }
 
-        void textBox3_KeyPress(object sender, KeyPressEventArgs e)
+        void DecimaltextBox_KeyPress(object sender, KeyPressEventArgs e)
         {
             // This limits the box to numeric and decimal input.
             ControlUtil.TextBoxNumericDecimal_KeyPress(sender, e);

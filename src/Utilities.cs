@@ -37,7 +37,7 @@ namespace Selvinix.Systems.Utilities
         }
 
         /// <summary>Empties every text box, check box and combo inside the control.</summary>
-        public static void ClearConent(Control parent)
+        public static void ClearContent(Control parent)
         {
             foreach (var c in All(parent))
             {
