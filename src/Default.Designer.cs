@@ -26,7 +26,7 @@ namespace Selvinix.Systems.Supplier
             splitContainer1.Panel1.Controls.Add(panel1 = new Panel { Dock = DockStyle.Top, Height = 32 });
             Put(panel1, label18 = new Label(), "Suppliers", 6, 9, 70);
             Put(panel1, expandPanelControl1 = new ExpandPanelControl(), null, 80, 4, 90);
-            Put(panel1, button1 = new CustomButton(), "Sync Payee Information", 175, 4, 170);
+            Put(panel1, SyncPayeebutton = new CustomButton(), "Sync Payee Information", 175, 4, 170);
 
             splitContainer1.Panel2.Controls.Add(panel11 = new Panel { Dock = DockStyle.Fill, AutoScroll = true });
             splitContainer1.Panel2.Controls.Add(panel2 = new Panel { Dock = DockStyle.Top, Height = 32 });
@@ -102,7 +102,7 @@ namespace Selvinix.Systems.Supplier
             Put(panel14, label25 = new Label(), "Check", 348, 29, 60);
             Put(panel14, CheckedByIdlabel = new Label { Visible = false }, "0", 410, 29, 10);
             Field(panel14, label26 = new Label(), "Approved By", ApprovedBytextBox = new TextBox { ReadOnly = true }, 8, 52, 200);
-            Put(panel14, pictureBox1 = new PictureBox { Height = 20, BackColor = Color.LightSkyBlue, Cursor = Cursors.Hand }, null, 324, 52, 20);
+            Put(panel14, ApprovedpictureBox = new PictureBox { Height = 20, BackColor = Color.LightSkyBlue, Cursor = Cursors.Hand }, null, 324, 52, 20);
             Put(panel14, label34 = new Label(), "Approve", 348, 55, 60);
             Put(panel14, ApprovedByIdlabel = new Label { Visible = false }, "0", 410, 55, 10);
             Field(panel14, label23 = new Label(), "Remarks", RemarkstextBox = new TextBox(), 420, 0, 240);
@@ -116,7 +116,7 @@ namespace Selvinix.Systems.Supplier
             ultraGrid1.DoubleClickRow += ultraGrid1_DoubleClickRow;
             ultraGrid1.BeforeRowsDeleted += ultraGrid1_BeforeRowsDeleted;
             ultraGrid1.Enter += ultraGrid1_Enter;
-            button1.Click += button1_Click;
+            SyncPayeebutton.Click += SyncPayeebutton_Click;
             Previewbutton.Click += Previewbutton_Click;
             VatRegisteredcheckBox.CheckedChanged += VatRegisteredcheckBox_CheckedChanged;
             VatRatetextBox.KeyPress += DecimaltextBox_KeyPress;
@@ -131,7 +131,7 @@ namespace Selvinix.Systems.Supplier
             Categoryultracombo.ValueChanged += Categoryultracombo_ValueChanged;
             OveralltextBox.TextChanged += OveralltextBox_TextChanged;
             CheckedpictureBox.Click += CheckedpictureBox_Click;
-            pictureBox1.Click += pictureBox1_Click;
+            ApprovedpictureBox.Click += ApprovedpictureBox_Click;
             ShowHistorylinkLabel.LinkClicked += ShowHistorylinkLabel_LinkClicked;
         }
 

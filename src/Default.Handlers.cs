@@ -20,7 +20,7 @@ namespace Selvinix.Systems.Supplier
         /// Loads each supplier in full and stamps it with the signed-in user's full name, saving
         /// one supplier at a time. An empty list stops before anything is saved.
         /// </summary>
-        private void button1_Click(object sender, EventArgs e)
+        private void SyncPayeebutton_Click(object sender, EventArgs e)
         {
            SupplierCollection items = SupplierManager.GetList();
             if (items.Count == 0)
@@ -315,7 +315,7 @@ namespace Selvinix.Systems.Supplier
         /// Approval needs three things in this order: permission, no approver yet, and a checker
         /// already set. So a record can never be approved before it is checked.
         /// </summary>
-        private void pictureBox1_Click(object sender, EventArgs e)
+        private void ApprovedpictureBox_Click(object sender, EventArgs e)
         {
             if (!allow_approved)
             {

@@ -61,7 +61,7 @@ namespace Selvinix.Systems.Supplier
         private Label label10;
         private Label label9;
         private Label label8;
-        private Vellaza.Qasa.Utilities.CustomControls.CustomButton button1;
+        private Vellaza.Qasa.Utilities.CustomControls.CustomButton SyncPayeebutton;
         private TextBox EmailtextBox;
         private Label label12;
         private Vellaza.Qasa.Utilities.CustomControls.CustomButton Previewbutton;
@@ -117,7 +117,7 @@ namespace Selvinix.Systems.Supplier
         private Panel panel10;
         private Panel panel12;
         private LinkLabel ShowHistorylinkLabel;
-        private PictureBox pictureBox1;
+        private PictureBox ApprovedpictureBox;
         private PictureBox CheckedpictureBox;
         private TextBox RemarkstextBox;
         private Label label23;

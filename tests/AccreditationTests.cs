@@ -73,9 +73,9 @@ namespace Supplier.Tests
         {
             var f = Ui.Open(Goods);
             f.DoubleClickRow(0);
-            Assert.Equal(new[] { "Cannot approved this transaction. \n Check the transaction first." }, Ui.Dialogs(() => Click(f, "pictureBox1")));
+            Assert.Equal(new[] { "Cannot approved this transaction. \n Check the transaction first." }, Ui.Dialogs(() => Click(f, "ApprovedpictureBox")));
             Ui.Dialogs(() => Click(f, "CheckedpictureBox"), Ui.Login("clerk", "pw"));
-            Ui.Dialogs(() => Click(f, "pictureBox1"), Ui.Login("admin", "admin"));
+            Ui.Dialogs(() => Click(f, "ApprovedpictureBox"), Ui.Login("admin", "admin"));
             f.Press("Save");
             Assert.Equal("2 1", Ui.Sql("SELECT CheckedById || ' ' || ApprovedById FROM SupplierAccreditation"));
         }

@@ -105,7 +105,7 @@ namespace Supplier.Tests
                 f.Press("Delete");
                 f.Press("Print");
                 f.Get<PictureBox>("CheckedpictureBox").Call("OnClick", EventArgs.Empty);
-                f.Get<PictureBox>("pictureBox1").Call("OnClick", EventArgs.Empty);
+                f.Get<PictureBox>("ApprovedpictureBox").Call("OnClick", EventArgs.Empty);
                 f.Get<DataGridView>("ItemsdataGridView").ClickCell(0, "mDelete");
             });
             Assert.Equal(new[] { "You are not allowed to update a record.", "You are not allowed to add a record.", "You are not allowed to delete a record.",
