@@ -186,7 +186,7 @@ namespace Selvinix.Systems.Supplier
                 string Address = Convert.ToString(row.Cells["mStreet"].Value);
 
 
-                if (MessageUtil.MessageQuestion(string.Format(("Do you want to delete this Address Name: {0}?"), Address)))
+                if (MessageUtil.MessageQuestion(string.Format("Do you want to delete this Address Name: {0}?", Address)))
                 {
                     // The removed item is kept in deleted_items, created on first use, so it can
                     // still be deleted from storage later.
@@ -267,8 +267,7 @@ namespace Selvinix.Systems.Supplier
                 accreditation_deleted_items.Add(detail);
             }
 
-        Selvinix.Systems.BusinessEntities.Supplier transaction = new Selvinix.Systems.BusinessEntities.Supplier();
-            LoadSupplierAccreditationDetailFromFormControls(transaction);
+            LoadSupplierAccreditationDetailFromFormControls(new Selvinix.Systems.BusinessEntities.Supplier());
         }
 
         /// <summary>
@@ -280,7 +279,7 @@ namespace Selvinix.Systems.Supplier
             int value;
             if (int.TryParse(OveralltextBox.Text, out value))
             {
-                if (value > 75 || value == 75)
+                if (value >= 75)
                     StatustextBox.Text = "PASSED";
                 else
                     StatustextBox.Text = "FAILED";

@@ -235,8 +235,6 @@ namespace Selvinix.Systems.Supplier
                     if (!mICRUDToServer)
                     {
 
-                        SupplierCriteria _supplierCriteria = null;
-
                         // Binding goes through Invoke so the grid is touched on the thread that
                         // owns its handle.
                         this.Invoke(
@@ -244,8 +242,7 @@ namespace Selvinix.Systems.Supplier
                                 {
                                     // A criteria object with no fields set is passed to fetch the
                                     // list.
-                                    _supplierCriteria = new SupplierCriteria();
-                                    ultraGrid1.SetDataBinding(SupplierManager.GetList(_supplierCriteria), null, true,
+                                    ultraGrid1.SetDataBinding(SupplierManager.GetList(new SupplierCriteria()), null, true,
                                                               true);
                                     ultraGrid1.Refresh();
                                 }));
@@ -429,11 +426,11 @@ namespace Selvinix.Systems.Supplier
             BusinessStyletextBox.Text = mySupplier.mBusinessStyle;
             PostcheckBox.Checked = mySupplier.mPost;
             EmailtextBox.Text = mySupplier.mEmail;
-            rtftermsCondition = (mySupplier.mTermsAndConditions);
+            rtftermsCondition = mySupplier.mTermsAndConditions;
             AtcCodeultraCombo.Value = mySupplier.mAtcCodeId;
             TypeOfIndustryultraCombo.Value = mySupplier.mTypeOfIndustryId;
             FaxNotextBox.Text = mySupplier.mFaxNo;
-            bankultraCombo.Value = (mySupplier.mBankId);
+            bankultraCombo.Value = mySupplier.mBankId;
             accountNotextBox.Text = mySupplier.mAccountNo;
             PayableTotextBox.Text = mySupplier.mPayableTo;
             TermstextBox.Text = mySupplier.mPaymentTerms.ToString();
@@ -463,7 +460,7 @@ namespace Selvinix.Systems.Supplier
                 MaterialtextBox.Text = supac.mMaterial;
                 Categoryultracombo.Value = supac.mSupplierCategoryId;
                 StatustextBox.Text = supac.mStatus;
-                PreparedBytextBox.Text =  supac.mPreparedByName.ToString();
+                PreparedBytextBox.Text =  supac.mPreparedByName;
                 CheckedBytextBox.Text = supac.mCheckedByName;
                 ApprovedBytextBox.Text = supac.mApprovedByName;
                 CheckedByIdlabel.Text = supac.mCheckedById.ToString();
