@@ -208,7 +208,7 @@ namespace Selvinix.Systems.Supplier
         /// </summary>
         private void Previewbutton_Click(object sender, EventArgs e)
         {
-            Selvinix.Systems.Utilities.CustomTextForm filePreviewForm = new Selvinix.Systems.Utilities.CustomTextForm();
+            CustomTextForm filePreviewForm = new CustomTextForm();
 
             filePreviewForm.FormClosing += new FormClosingEventHandler(FilePreviewForm_FormClosing);
 
@@ -224,7 +224,7 @@ namespace Selvinix.Systems.Supplier
         /// </summary>
         private void FilePreviewForm_FormClosing(object sender, FormClosingEventArgs e)
         {
-            Selvinix.Systems.Utilities.CustomTextForm filePreviewForm = (Selvinix.Systems.Utilities.CustomTextForm)sender;
+            CustomTextForm filePreviewForm = (CustomTextForm)sender;
             rtftermsCondition = filePreviewForm.richTextBox.Rtf;
         }
 

@@ -266,13 +266,13 @@ namespace Selvinix.Systems.Supplier
 
             if (mySupplier.Validate())
                 {
-                    int j = SupplierManager.Save(mySupplier);
+                    int id = SupplierManager.Save(mySupplier);
     		      // After a successful save the panel is cleared and the list reloaded so the grid
     		      // shows the saved record.
     		      EndEditing();
                   LoadSupplier();
                    
-                  return j;
+                  return id;
                 }
             // When validation fails, the broken rules are shown and 0 is returned, which callers
             // read as "not saved".
@@ -300,8 +300,8 @@ namespace Selvinix.Systems.Supplier
             mySupplier.mContactNo = ContactNotextBox.Text;
             mySupplier.mSalesPerson = SalesPersontextBox.Text;
             mySupplier.mVatRegistered = VatRegisteredcheckBox.Checked;
-            mySupplier.mVatRate = Selvinix.Systems.Utilities.ControlUtil.TextBoxDecimal(VatRatetextBox); 
-            mySupplier.mWithholdingTax = Selvinix.Systems.Utilities.ControlUtil.TextBoxDecimal(WithholdingTaxtextBox); 
+            mySupplier.mVatRate = ControlUtil.TextBoxDecimal(VatRatetextBox); 
+            mySupplier.mWithholdingTax = ControlUtil.TextBoxDecimal(WithholdingTaxtextBox); 
             mySupplier.mBusinessStyle = BusinessStyletextBox.Text;
             mySupplier.mPost = PostcheckBox.Checked;
             mySupplier.mUserId = Selvinix.Systems.Utilities.SessionUtil.mUser.mId;
